@@ -61,12 +61,16 @@ namespace jsConcat
             {
                 // The combined script tag is written just before the kept line that followed the
                 // last removed tag. If that tag was on the final line, the index equals
-                // smallHtml.Count and no script tag is written.
+                // smallHtml.Count and the tag is written after the last kept line.
                 if (i == lastRemoved)
                 {
                     output.WriteLine(scriptLine);
                 }
                 output.WriteLine(smallHtml[i]);
+            }
+            if (lastRemoved == smallHtml.Count)
+            {
+                output.WriteLine(scriptLine);
             }
             output.Close();
         }

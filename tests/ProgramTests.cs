@@ -79,5 +79,16 @@ namespace jsConcat.Tests
                 "</body>"
             }, File.ReadAllLines("min.html"));
         }
+
+        [Fact]
+        public void pageEndingInLocalTagEndsWithCombinedTag()
+        {
+            File.WriteAllLines("last.html", new[] { "<p>x</p>", "<script src=\"js/a.js\"></script>" });
+            File.WriteAllText("js/a.js", "var a;\n");
+
+            run("last.html", "scripts/min.js");
+
+            Assert.Equal(new[] { "<p>x</p>", "<script src='scripts/min.js'></script>" }, File.ReadAllLines("min.html"));
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace jsConcat
             if (!File.Exists(fName))
             {
                 Console.WriteLine("Source file doesn't exist: " + fName);
-                return jsFiles;
+                return null;
             }
             StreamReader inFile = new StreamReader(fName);
             string line;

@@ -20,8 +20,11 @@ namespace jsConcat
             }
 
             Parse p = new Parse();
-            // Returns an empty list when the page is missing, yet later steps still run.
             List<string> files = p.parseFile(args[0]);
+            if (files == null)
+            {
+                return;
+            }
             
             //Add additional JS files listed beyond htmlFile and outFile
             for(int i = 2; i < args.Length; i++) {

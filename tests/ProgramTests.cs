@@ -90,5 +90,15 @@ namespace jsConcat.Tests
 
             Assert.Equal(new[] { "<p>x</p>", "<script src='scripts/min.js'></script>" }, File.ReadAllLines("min.html"));
         }
+
+        [Fact]
+        public void missingPageWritesNeitherFile()
+        {
+            string output = run("missing.html", "scripts/min.js");
+
+            Assert.Contains("Source file doesn't exist: missing.html", output);
+            Assert.False(File.Exists("scripts/min.js"));
+            Assert.False(File.Exists("min.html"));
+        }
     }
 }
